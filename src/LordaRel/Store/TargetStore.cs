@@ -1,0 +1,7 @@
+namespace LordaRel.Store
+{
+	public enum TargetStore
+	{
+		AppStore
+	}
+}
