@@ -87,7 +87,7 @@ namespace UnityEngine
 		public float x, y, z;
 	}
 
-	public enum KeyCode { Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, F2, Mouse0, JoystickButton0 }
+	public enum KeyCode { Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, F2, JoystickButton0, Mouse0 }
 
 	public static class Input
 	{
