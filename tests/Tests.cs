@@ -26,7 +26,7 @@ public class Tests
 		Input.SetFrame();
 		Input.SetFrame();
 		Input.axes.Clear();
-		typeof(CxApi).GetField("_initDone", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(CxApi).GetProperty("Ads").SetValue(null, null);
 		_scene = new Scene(_profile);
 	}
 

@@ -4,19 +4,16 @@ namespace LordaRel
 {
 	public static class CxApi
 	{
-		static bool _initDone;
-
 		public static AdService Ads { get; private set; }
 
 		public static bool IsInitDone()
 		{
-			return _initDone;
+			return Ads != null;
 		}
 
 		internal static void SetInitDone()
 		{
 			Ads = new AdService();
-			_initDone = true;
 		}
 	}
 }
