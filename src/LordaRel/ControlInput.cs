@@ -126,7 +126,7 @@ namespace LordaRel
 			// StandaloneInputModule stays in charge.
 			if(_rewiredOn && _bp.autoPatchEventSystem)
 			{
-				EventSystem[] eventSystems = GameObject.FindObjectsOfType< EventSystem >() as EventSystem[];
+				EventSystem[] eventSystems = GameObject.FindObjectsOfType< EventSystem >();
 				foreach( EventSystem sys in eventSystems ) 
 				{
 					// alwaysUpdateModules is not passed on, so each system refreshes modules only
