@@ -113,12 +113,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		public static float GetAxis(string name)
-		{
-			float value;
-			axes.TryGetValue(name, out value);
-			return value;
-		}
+		public static float GetAxis(string name) { return axes.GetValueOrDefault(name); }
 	}
 }
 
